@@ -38,5 +38,17 @@ namespace Tests
 				Assert.False(((Timer)Helpers.Field(requests, "tmrRefresh")).Enabled);
 			}
 		}
+
+		[Fact]
+		public void ClosingTheWindowStopsTheRefresh()
+		{
+			Helpers.UseIni("public", 2, 3, 10, 1);
+			using (Requests requests = new Requests())
+			{
+				requests.Init("127.0.0.1", "1");
+				Helpers.WhenShown<Requests>(delegate { requests.ShowDialog(); });
+				Assert.False(((Timer)Helpers.Field(requests, "tmrRefresh")).Enabled);
+			}
+		}
 	}
 }
