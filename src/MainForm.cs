@@ -319,7 +319,8 @@ namespace SnmpObserver
 			Requests r = new Requests();
 			try
 			{
-				// The finally block restores the cursor even if Init or the dialog throws.
+				// The finally block restores the cursor and disposes the window even if Init or the
+				// dialog throws.
 				this.Cursor = Cursors.WaitCursor;
 				if (rbnSingle.Checked)
 				{
@@ -341,6 +342,7 @@ namespace SnmpObserver
 			finally
 			{
 				this.Cursor = Cursors.Default;
+				r.Dispose();
 			}
 		}
 

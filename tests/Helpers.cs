@@ -62,9 +62,9 @@ namespace Tests
 
 		/// <summary>
 		/// Runs the click and returns the modal window of type T that it opens, closed again
-		/// once it is up.
+		/// once it is up and whileShown, if given, has read it.
 		/// </summary>
-		public static T WhenShown<T>(Action click) where T : Form
+		public static T WhenShown<T>(Action click, Action<T> whileShown = null) where T : Form
 		{
 			T shown = null;
 			Timer timer = new Timer();
@@ -75,7 +75,11 @@ namespace Tests
 					if (form is T && form.Visible)
 						shown = (T)form;
 				if (shown != null)
+				{
+					if (whileShown != null)
+						whileShown(shown);
 					shown.Close();
+				}
 			};
 			timer.Start();
 			try

@@ -104,8 +104,11 @@ namespace Tests
 			{
 				form.Show();
 				Helpers.Find<RadioButton>(form, "rbnAuto").Checked = range;
-				Requests requests = Helpers.WhenShown<Requests>(Helpers.Find<Button>(form, "btnGo").PerformClick);
-				return (DataTable)Helpers.Find<DataGrid>(requests, "grdRequests").DataSource;
+				DataTable table = null;
+				Requests requests = Helpers.WhenShown<Requests>(Helpers.Find<Button>(form, "btnGo").PerformClick,
+					delegate(Requests shown) { table = (DataTable)Helpers.Find<DataGrid>(shown, "grdRequests").DataSource; });
+				Assert.True(requests.IsDisposed);
+				return table;
 			}
 		}
 
