@@ -160,9 +160,6 @@ namespace SnmpObserver
         /// </summary>
         public DataSet LoadData(String ipAddressFrom, String ipAddressTo)
         {
-            //ip from
-            string ip = ipAddressFrom;
-
             string baseIp = "";
             int iFromIndex = 0, iToIndex = 0;
             double dTemp = 0;
