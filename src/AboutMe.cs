@@ -11,7 +11,7 @@ namespace SnmpObserver
 	public class AboutMe : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Button btnClose;
-		private System.Windows.Forms.Timer tmrA;
+		private System.Windows.Forms.Timer tmrClose;
 		private System.Windows.Forms.Label lblVersion;
 		private System.Windows.Forms.Label lblAppName;
 		private System.Windows.Forms.TextBox txtInfo;
@@ -21,7 +21,7 @@ namespace SnmpObserver
 			InitializeComponent();
 			// Starting the timer here makes the box close itself 8000 ms after it is created,
 			// whether or not Ok is pressed.
-			tmrA.Start();
+			tmrClose.Start();
 			// Replaces the designer placeholder text with the assembly's product version.
 			lblVersion.Text = "Version "+Application.ProductVersion;
 			lblAppName.Text = Application.ProductName;
@@ -44,7 +44,7 @@ namespace SnmpObserver
 			this.btnClose = new System.Windows.Forms.Button();
 			this.lblAppName = new System.Windows.Forms.Label();
 			this.lblVersion = new System.Windows.Forms.Label();
-			this.tmrA = new System.Windows.Forms.Timer( this.components );
+			this.tmrClose = new System.Windows.Forms.Timer( this.components );
 			this.txtInfo = new System.Windows.Forms.TextBox();
 			this.SuspendLayout();
 			// 
@@ -77,10 +77,10 @@ namespace SnmpObserver
 			this.lblVersion.Text = "Version 0.5";
 			this.lblVersion.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// tmrA
+			// tmrClose
 			// 
-			this.tmrA.Interval = 8000;
-			this.tmrA.Tick += new System.EventHandler( this.tmrA_Tick );
+			this.tmrClose.Interval = 8000;
+			this.tmrClose.Tick += new System.EventHandler( this.tmrClose_Tick );
 			// 
 			// txtInfo
 			// 
@@ -124,7 +124,7 @@ namespace SnmpObserver
 		/// <summary>
 		/// The first tick comes after the 8000 ms interval, and the box closes then.
 		/// </summary>
-		private void tmrA_Tick( object sender, System.EventArgs e )
+		private void tmrClose_Tick( object sender, System.EventArgs e )
 		{
 			Close();
 		}

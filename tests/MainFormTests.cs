@@ -148,7 +148,7 @@ namespace Tests
 				AboutMe about = Helpers.WhenShown<AboutMe>(help.MenuItems[1].PerformClick);
 				Assert.Equal("SNMP Observer", Helpers.Find<Label>(about, "lblAppName").Text);
 				Assert.Equal("Version 1.0", Helpers.Find<Label>(about, "lblVersion").Text);
-				Assert.True(((System.Windows.Forms.Timer)Helpers.Field(about, "tmrA")).Enabled);
+				Assert.True(((System.Windows.Forms.Timer)Helpers.Field(about, "tmrClose")).Enabled);
 
 				form.Menu.MenuItems[0].MenuItems[2].PerformClick();
 				Assert.True(form.IsDisposed);
