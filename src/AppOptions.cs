@@ -395,8 +395,8 @@ namespace SnmpObserver
 
 		private void rbnGenOther_CheckedChanged( object sender, System.EventArgs e )
 		{
-			// The seed "Public" differs in case from the "public" test in LoadData, so once saved
-			// it reloads under Custom.
+			// MyConfig stores the community in lower case, so the seed "Public", once saved,
+			// reloads as public.
 			if(txtGenOther.Text == "")
 				txtGenOther.Text = "Public";
 			txtGenOther.Enabled = true;
